@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Prinelix.MultiSegmentDisplay;
 using Xunit;
 
 namespace Prinelix.MultiSegmentDisplay.Tests
@@ -281,10 +280,10 @@ namespace Prinelix.MultiSegmentDisplay.Tests
 			Bitmap Round = Paint(Display);
 			foreach (int Row in new int[] { 2, 3 })
 			{
-				int Color = Row == 3 ? Display.ForeColor.ToArgb() : Display.UnlitSegmentColor.ToArgb();
-				Assert.Equal(Color, Pixel(Square, 2, 0, Row, 1, 0));
-				Assert.Equal(Color, Pixel(Round, 2, 0, Row, 1, 4));
-				Assert.NotEqual(Color, Pixel(Round, 2, 0, Row, 1, 0));
+				int Expected = Row == 3 ? Display.ForeColor.ToArgb() : Display.UnlitSegmentColor.ToArgb();
+				Assert.Equal(Expected, Pixel(Square, 2, 0, Row, 1, 0));
+				Assert.Equal(Expected, Pixel(Round, 2, 0, Row, 1, 4));
+				Assert.NotEqual(Expected, Pixel(Round, 2, 0, Row, 1, 0));
 			}
 		}
 
