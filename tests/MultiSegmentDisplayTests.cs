@@ -159,7 +159,7 @@ namespace Prinelix.MultiSegmentDisplay.Tests
 			}
 			string Blank = new string('0', 63);
 			Assert.Equal(Blank, Glyphs[0]);
-			Assert.Equal("0100000010000001000000100000010000001000000111110" + "00000000000000", Glyphs['L' - ' ']);
+			Assert.Equal("010000001000000100000010000001000000100000011111000000000000000", Glyphs['L' - ' ']);
 			foreach (char Other in new char[] { '\t', '\u007f', '\u00e9' })
 			{
 				C.Value = Other;
