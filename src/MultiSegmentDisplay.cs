@@ -717,44 +717,44 @@ namespace Prinelix.MultiSegmentDisplay
 			}
 			foreach (Character C in m_Characters)
 			{
-				for (int SegmentRow = 0; SegmentRow <= 6; SegmentRow ++)
+				for (int SegmentColumn = 0; SegmentColumn <= 6; SegmentColumn ++)
 				{
-					YAtStartOfLine = X;
-					for (int SegmentColumn = 0; SegmentColumn < 9; SegmentColumn++)
+					YAtStartOfLine = Y;
+					for (int SegmentRow = 0; SegmentRow < 9; SegmentRow++)
 					{
 						if (m_SegmentShape == SegmentShapes.Square)
 						{
-							if (C.Pattern[SegmentColumn, SegmentRow] == 1)
+							if (C.Pattern[SegmentRow, SegmentColumn] == 1)
 							{	// Segment is on
-								G.FillRectangle(B, Y, X, m_SegmentSize, m_SegmentSize);
+								G.FillRectangle(B, X, Y, m_SegmentSize, m_SegmentSize);
 							}
 							else
 							{	// Segment is off
-								G.FillRectangle(USB, Y, X, m_SegmentSize, m_SegmentSize);
+								G.FillRectangle(USB, X, Y, m_SegmentSize, m_SegmentSize);
 							}
 						}
 						else // Round
 						{
-							if (C.Pattern[SegmentColumn, SegmentRow] == 1)
+							if (C.Pattern[SegmentRow, SegmentColumn] == 1)
 							{	// Segment is on
-								G.FillEllipse(B, Y, X, m_SegmentSize, m_SegmentSize);
+								G.FillEllipse(B, X, Y, m_SegmentSize, m_SegmentSize);
 							}
 							else
 							{	// Segment is off
-								G.FillEllipse(USB, Y, X, m_SegmentSize, m_SegmentSize);
+								G.FillEllipse(USB, X, Y, m_SegmentSize, m_SegmentSize);
 							}
 
 						}
-						X += m_SegmentSize + m_SegmentSpacing;
+						Y += m_SegmentSize + m_SegmentSpacing;
 					}
-					X = YAtStartOfLine;
-					Y = Y + m_SegmentSize;
-					if (SegmentRow < 6)
+					Y = YAtStartOfLine;
+					X = X + m_SegmentSize;
+					if (SegmentColumn < 6)
 					{
-						Y = Y + m_SegmentSpacing;
+						X = X + m_SegmentSpacing;
 					}
 				}
-				Y = Y + m_SegmentSize;
+				X = X + m_SegmentSize;
 			}
 			G.SmoothingMode = SmoothingMode.Default;
 			if (m_BorderStyle == BorderStyle.FixedSingle)
