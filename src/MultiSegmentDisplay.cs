@@ -560,8 +560,8 @@ namespace Prinelix.MultiSegmentDisplay
 		private void SetSegmentSize()
 		{
 			int OuterWidth = this.ClientRectangle.Width - BorderWidth * 2;
-			CharacterWidth = ((float)OuterWidth / (38F * m_NumberOfCharacters + 4F)) * (38F * m_NumberOfCharacters);
-			CharacterWidth = (CharacterWidth) / m_NumberOfCharacters;
+			CharacterWidth = (OuterWidth / (38F * m_NumberOfCharacters + 4F)) * (38F * m_NumberOfCharacters);
+			CharacterWidth = CharacterWidth / m_NumberOfCharacters;
 			float Unit = CharacterWidth / 38F;
 			m_SegmentSize = Unit * 4F;
 			m_SegmentSpacing = Unit;
@@ -697,19 +697,19 @@ namespace Prinelix.MultiSegmentDisplay
 
 				if (m_BackShadingOrigin == BackShadingOrigins.Left)
 				{
-					B1.CenterPoint = new PointF(0, (int) (this.Height / 2));
+					B1.CenterPoint = new PointF(0, this.Height / 2);
 				}
 				else if (m_BackShadingOrigin == BackShadingOrigins.Right)
 				{
-					B1.CenterPoint = new PointF(this.Width, (int) (this.Height / 2));
+					B1.CenterPoint = new PointF(this.Width, this.Height / 2);
 				}
 				else if (m_BackShadingOrigin == BackShadingOrigins.Top)
 				{
-					B1.CenterPoint = new PointF((int) (this.Width / 2), 0);
+					B1.CenterPoint = new PointF(this.Width / 2, 0);
 				}
 				else if (m_BackShadingOrigin == BackShadingOrigins.Bottom)
 				{
-					B1.CenterPoint = new PointF((int) (this.Width / 2), this.Height);
+					B1.CenterPoint = new PointF(this.Width / 2, this.Height);
 				}
 				G.FillRectangle(B1, ClientRectangle);
 				B1.Dispose();
