@@ -483,8 +483,7 @@ namespace Prinelix.MultiSegmentDisplay
 			{
 				while (m_Characters.Count < m_NumberOfCharacters)
 				{
-					Character NewCharacter = new Character();
-					m_Characters.Add(NewCharacter);
+					m_Characters.Add(new Character());
 				}
 			}
 			else if (m_Characters.Count > m_NumberOfCharacters)
@@ -671,12 +670,11 @@ namespace Prinelix.MultiSegmentDisplay
 			}
 			else
 			{
-				Color[] CS = new Color[] {m_BackShadingColor};
 				GraphicsPath Path = new GraphicsPath();
 				Path.AddRectangle(ClientRectangle);
 				PathGradientBrush B1 = new PathGradientBrush(Path);
 				B1.CenterColor = BackColor;
-				B1.SurroundColors = CS;
+				B1.SurroundColors = new Color[] {m_BackShadingColor};
 
 				if (m_BackShadingOrigin == BackShadingOrigins.TopLeft)
 				{
