@@ -128,7 +128,7 @@ namespace Prinelix.MultiSegmentDisplay
 		}
 
 		/// <summary>
-		/// Gets or sets the back ground shading origin.
+		/// Gets or sets the background shading origin.
 		/// </summary>
 		/// <value>The side or corner of the control from which background shading originates.</value>
 		[Category("Appearance")]
@@ -294,7 +294,7 @@ namespace Prinelix.MultiSegmentDisplay
 		/// <summary>
 		/// Gets or sets the number of characters.
 		/// </summary>
-		/// <value>The number of character displayed by the control.</value>
+		/// <value>The number of characters displayed by the control.</value>
 		[Category("Content")]
 		[Description("The number of characters the control can display")]
 		[DefaultValue(9)]
@@ -451,7 +451,7 @@ namespace Prinelix.MultiSegmentDisplay
 		}
 
 		/// <summary>
-		/// Gets a value scpecifying whether or not this control is licensed.
+		/// Gets a value specifying whether or not this control is licensed.
 		/// </summary>
 		/// <value>
 		/// <see langword="true"/> if the control is licensed; otherwise, <see langword="false"/>.
